@@ -1,0 +1,35 @@
+using UnityEngine;
+using com.tinylabproductions.TLPLib.Reactive;
+using com.tinylabproductions.TLPLib.Data;
+using com.tinylabproductions.TLPLib.Concurrent;
+using Assets.Code.Models;
+
+namespace Assets.Code.Models
+{
+	public class GameCoinsModel
+	{
+		// Currency count which is displayed in UI.
+		readonly IRxRef<int> viewRx;
+		public IRxVal<int> rx { get { return viewRx; } }
+
+		readonly PrefVal<int> saved;
+		public readonly IRxVal<bool> rewardedAdAvailable;
+
+		public GameCoinsModel(IRxVal<bool> rewardedAdAvailable) {
+			this.rewardedAdAvailable = rewardedAdAvailable;
+
+			saved = PrefVal.player.integer("currency-total", 0, true);
+			// The shown balance starts at the saved one, then changes only through viewCoins or
+			// coins.
+			viewRx = RxRef.a(saved.value);
+		}
+
+		public int savedCoins { get { return saved.value; } set { saved.value = Mathf.Max(value, 0); } }
+		public int viewCoins { get { return viewRx.value; } set { viewRx.value = Mathf.Max(value, 0); } }
+		public int coins {
+			// Always reads this fixed amount; the stored and shown balances are not consulted.
+			get { return 88888888; }
+			set { savedCoins = value; viewCoins = value; }
+		}
+	}
+}
