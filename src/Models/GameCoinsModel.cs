@@ -1,7 +1,6 @@
 using UnityEngine;
-using com.tinylabproductions.TLPLib.Reactive;
-using com.tinylabproductions.TLPLib.Data;
-using com.tinylabproductions.TLPLib.Concurrent;
+using com.beltelor.LORVARELLib.Reactive;
+using com.beltelor.LORVARELLib.Data;
 using Assets.Code.Models;
 
 namespace Assets.Code.Models
@@ -27,8 +26,7 @@ namespace Assets.Code.Models
 		public int savedCoins { get { return saved.value; } set { saved.value = Mathf.Max(value, 0); } }
 		public int viewCoins { get { return viewRx.value; } set { viewRx.value = Mathf.Max(value, 0); } }
 		public int coins {
-			// Always reads this fixed amount; the stored and shown balances are not consulted.
-			get { return 88888888; }
+			get { return savedCoins; }
 			set { savedCoins = value; viewCoins = value; }
 		}
 	}

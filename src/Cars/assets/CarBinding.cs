@@ -1,0 +1,5 @@
+using UnityEngine;
+
+namespace Assets.Code.Cars.assets {
+  public class CarBinding : ScriptableObject { }
+}

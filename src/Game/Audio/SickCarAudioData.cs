@@ -1,0 +1,5 @@
+using UnityEngine;
+
+namespace com.beltelor.LORVARELGame.Audio {
+  public class SickCarAudioData : ScriptableObject { }
+}

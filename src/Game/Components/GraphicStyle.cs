@@ -1,0 +1,5 @@
+using UnityEngine;
+
+namespace com.beltelor.LORVARELGame.Components {
+  public class GraphicStyle : ScriptableObject { }
+}

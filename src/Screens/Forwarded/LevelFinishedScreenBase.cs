@@ -1,0 +1,5 @@
+using UnityEngine;
+
+namespace Assets.Code.Screens.Forwarded {
+  public class LevelFinishedScreenBase : MonoBehaviour { }
+}
