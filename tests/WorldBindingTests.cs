@@ -96,12 +96,12 @@ public class WorldBindingTests {
   [Fact]
   public void carsLoadFromTheWorldsGeneratedAssetCachedOnlyWhilePlaying() {
     writeCars("test_cars", "Jeep", "Truck");
-    var world = WorldBindingTests.world("""{"_iapData": {"uniqueId": "test_cars"}}""");
-    Assert.Equal(new[] { "Jeep", "Truck" }, world.cars.a.Select(car => car.name));
+    var forest = world("""{"_iapData": {"uniqueId": "test_cars"}}""");
+    Assert.Equal(new[] { "Jeep", "Truck" }, forest.cars.a.Select(car => car.name));
     writeCars("test_cars", "Buggy");
-    Assert.Equal(2, world.cars.a.Count);
+    Assert.Equal(2, forest.cars.a.Count);
     Application.isPlaying = false;
-    Assert.Equal("Buggy", world.cars.a.Single().name);
+    Assert.Equal("Buggy", forest.cars.a.Single().name);
   }
 
   [Fact]
