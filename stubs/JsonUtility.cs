@@ -65,7 +65,9 @@ namespace UnityEngine {
     static void fillNulls(object o) {
       foreach (var field in serializedFields(o.GetType())) {
         var type = field.FieldType;
+#pragma warning disable SYSLIB0050 // the engine's rule is the [Serializable] flag itself
         var serializable = type.IsClass && !type.IsAbstract && type.Attributes.HasFlag(TypeAttributes.Serializable);
+#pragma warning restore SYSLIB0050
         if (!serializable || field.GetValue(o) != null) continue;
         var value = type == typeof(string) ? "" : type.IsArray ? Array.CreateInstance(type.GetElementType(), 0) : create(type);
         field.SetValue(o, value);
