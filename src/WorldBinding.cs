@@ -490,11 +490,11 @@ namespace Assets.Code {
       /// <summary>
       /// Star achievements carry no count, so their value is neither shown nor printed.
       /// </summary>
-      bool hasValue => !(type == AchievementType.STAR);
+      bool hasValue => type != AchievementType.STAR;
 
       public override string ToString() {
-        var k = hasValue ? $": {value}" : "";
-        return $"[{type}{k}]";
+        var valueText = hasValue ? $": {value}" : "";
+        return $"[{type}{valueText}]";
       }
 
       /// <summary>
