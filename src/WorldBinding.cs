@@ -329,7 +329,7 @@ namespace Assets.Code {
         hp == other.hp && maxHP.Equals(other.maxHP);
 
       public override bool Equals(object obj) => 
-        ReferenceEquals(null, obj) ? false : obj is PlayerHp && this.Equals((PlayerHp) obj);
+        !ReferenceEquals(null, obj) && obj is PlayerHp && this.Equals((PlayerHp) obj);
 
       public static bool operator ==(PlayerHp left, PlayerHp right) => left.Equals(right);
 
