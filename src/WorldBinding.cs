@@ -596,8 +596,8 @@ namespace Assets.Code {
     /// Outside it, entries keep the level number -2 and getAchievements finds none of them.
     /// </summary>
     public void init() {
-      if (isAdvanced) foreach (var achievment in achievements) {
-        achievment.init();
+      if (isAdvanced) foreach (var levelAchievements in achievements) {
+        levelAchievements.init();
       }
     }
 
