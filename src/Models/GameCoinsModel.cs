@@ -1,7 +1,6 @@
 using UnityEngine;
 using com.beltelor.LORVARELLib.Reactive;
 using com.beltelor.LORVARELLib.Data;
-using Assets.Code.Models;
 
 namespace Assets.Code.Models
 {
